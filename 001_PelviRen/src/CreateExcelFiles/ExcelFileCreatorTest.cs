@@ -2,7 +2,6 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using DocumentFormat.OpenXml.Vml;
-using Spire.Xls;
 
 namespace PelviRen.CreateExcelFiles
 {
@@ -54,5 +53,10 @@ namespace PelviRen.CreateExcelFiles
 
 
 
+        // Shell: issue 6 fills this method.
+        public static void CreateFile(PelviRen.Certificate.CertificatePageViewModel vm, string path)
+        {
+            throw new System.NotImplementedException();
+        }
     }
 }

@@ -89,5 +89,11 @@ namespace PelviRen.Csv
                 Directory.CreateDirectory(full_path_csv);
             }
         }
+
+        // Shell: issue 7 fills this method.
+        public void ExportRecordsCsv(List<PelviRen.Models.LANTELIN_TestModel> records, string path)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

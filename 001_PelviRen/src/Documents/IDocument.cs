@@ -1,6 +1,4 @@
-using PelviRen.Data;
 using PelviRen.Models;
-using Spire.Xls;
 using System;
 using System.Globalization;
 

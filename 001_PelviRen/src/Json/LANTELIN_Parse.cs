@@ -106,6 +106,17 @@ namespace PelviRen.Json
                 }
             }
         }
+        // Shell: issue 3 fills this method.
+        public bool SendAndReceive(int responseLen)
+        {
+            throw new NotImplementedException();
+        }
+
+        // Shell: issue 4 fills this method.
+        public LANTELIN_TestModel Get_TestModel()
+        {
+            throw new NotImplementedException();
+        }
         public string getCsvString()
         {
             string sb = "";

@@ -1,4 +1,3 @@
-using PelviRen.Data;
 using PelviRen.Models;
 using PelviRen.RecordTypes;
 using System;

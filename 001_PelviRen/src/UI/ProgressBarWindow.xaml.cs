@@ -1,5 +1,3 @@
-using PelviRen.LANTELINRecords;
-using PelviRen.XLS4Net;
 using System.Windows;
 using System.Windows.Controls;
 

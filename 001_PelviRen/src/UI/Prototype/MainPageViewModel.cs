@@ -6,7 +6,7 @@ using PelviRen.Formating;
 using PelviRen.Json;
 using PelviRen.Models;
 using PelviRen.Models.DemoSimpleModel;
-using PelviRen.Properties.Resources.ResourceExcelTemplate;
+using PelviRen.Properties.ResourceExcelTemplate;
 using PelviRen.RecordTypes;
 using PelviRen.Startup.Command;
 using Newtonsoft.Json;
@@ -23,7 +23,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using static PelviRen.UI.Prototype.MainWindowViewModel;
+using static PelviRen.UI.Prototype.MainPageViewModel;
 
 namespace PelviRen.UI.Prototype
 {
@@ -830,7 +830,7 @@ namespace PelviRen.UI.Prototype
                 LantelinCommunication.Instance.snd = new ReadMsg();
 
                 LantelinCommunication.Instance.next_message =
-                    LantelinCommunication.Instance.snd.createRead((ushort)lantelin_parse.getRecAddress(lantelin_parse.LantelinInputModel.first_address, i, lantelin_parse.LantelinInputModel.length), Packet.DataType.RAW, (ushort)lantelin_parse.LantelinInputModel.length);
+                    LantelinCommunication.Instance.snd.createRead(lantelin_parse.getRecAddress(lantelin_parse.LantelinInputModel.first_address, i, lantelin_parse.LantelinInputModel.length), Packet.DataType.RAW, (ushort)lantelin_parse.LantelinInputModel.length);
 
                 if (lantelin_parse.SendAndReceive(156) == true)
                 {

@@ -1,4 +1,4 @@
-namespace PelviRen.Properties.Resources.ResourceExcelTemplate {
+namespace PelviRen.Properties.ResourceExcelTemplate {
     
     
     /// <summary>
