@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using PelviRen.Json;
+using PelviRen.Models;
 
 namespace PelviRen.Csv
 {
@@ -16,8 +17,8 @@ namespace PelviRen.Csv
         public string filename = "";
 
         /// <summary>
-        /// Used only between header labels; data rows are written as given, so callers must join
-        /// values with the same separator. The header ends with a trailing separator.
+        /// Save uses it only between header labels; its data rows are written as given, so callers
+        /// must join values with the same separator. The header ends with a trailing separator.
         /// </summary>
         private string separator = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator; //get system separator for *.csv files
 
@@ -90,10 +91,35 @@ namespace PelviRen.Csv
             }
         }
 
-        // Shell: issue 7 fills this method.
-        public void ExportRecordsCsv(List<PelviRen.Models.LANTELIN_TestModel> records, string path)
+        /// <summary>
+        /// Writes the records in the given order to path: a header line of the fixed columns, then
+        /// one line a record, its parameters and subresults following as name, value and unit.
+        /// Every field ends with the separator, as in Save's header.
+        /// </summary>
+        public void ExportRecordsCsv(List<LANTELIN_TestModel> records, string path)
         {
-            throw new NotImplementedException();
+            string[] header = { "Record number", "Date", "Time", "Customer ID", "Location ID", "Test object ID",
+                                "Supply system", "Function", "Subfunction", "Global result" };
+
+            using (StreamWriter sw = new StreamWriter(path))
+            {
+                sw.WriteLine(string.Join(separator, header) + separator);
+
+                foreach (LANTELIN_TestModel record in records)
+                {
+                    string line = string.Join(separator, record.RecordNumber, record.Date, record.Time, record.Customer,
+                                              record.Location, record.Toid, record.System, record.Function,
+                                              record.SubFunction, record.GlobalResult) + separator;
+                    // Both lists stay null on a model that was never given them.
+                    if (record.Parameters != null)
+                        foreach (ParameterModel p in record.Parameters)
+                            line += p.Name + separator + p.Value + separator + p.Unit + separator;
+                    if (record.Subresults != null)
+                        foreach (SubResultModel r in record.Subresults)
+                            line += r.Name + separator + r.Value + separator + r.Unit + separator;
+                    sw.WriteLine(line);
+                }
+            }
         }
     }
 }
