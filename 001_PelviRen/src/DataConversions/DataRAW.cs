@@ -1,17 +1,62 @@
+using PelviRen.Formating;
 using System;
+using System.Text.RegularExpressions;
 
 namespace PelviRen.DataConversions
 {
-    // Shell: issue 3 fills this class.
+    /// <summary>
+    /// A run of bytes of the given length, carried and shown as hex text, e.g. "0A0B0C" for three
+    /// bytes.
+    /// </summary>
     class DataRAW : IfType
     {
-        public DataRAW(int length) { throw new NotImplementedException(); }
-        public byte[] setFieldType() { throw new NotImplementedException(); }
-        public byte[] setFieldData(string strData) { throw new NotImplementedException(); }
-        public int getFieldLength() { throw new NotImplementedException(); }
-        public object getRealData(byte[] data) { throw new NotImplementedException(); }
-        public string ToStringRealData(byte[] data) { throw new NotImplementedException(); }
-        public bool checkStringPattern(string text) { throw new NotImplementedException(); }
-        public bool checkMinMax(string input, string min, string max) { throw new NotImplementedException(); }
+        private int len;
+
+        public DataRAW(int length)
+        {
+            len = length;
+        }
+
+        public int getFieldLength()
+        {
+            return (len * 2);
+        }
+
+        public object getRealData(byte[] data)
+        {
+            return Packet.AsciiByteToHexNibble(data);
+        }
+
+        public string ToStringRealData(byte[] data)
+        {
+            return Convert.ToHexString((byte[])getRealData(data));
+        }
+
+        public byte[] setFieldData(string strData)
+        {
+            // Text that is not hex throws FormatException here.
+            return Packet.HexNiblleToAsciiByte(Convert.FromHexString(strData));
+        }
+
+        public byte[] setFieldType()
+        {
+            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)(int)Packet.DataType.RAW));
+        }
+
+        public bool checkStringPattern(string text)
+        {
+            if (text == null || text == "")
+            {
+                return false;
+            }
+
+            // Exactly the hex digits of the field, in either case.
+            return Regex.IsMatch(text, "^[0-9A-F]{" + getFieldLength() + "}$", RegexOptions.IgnoreCase);
+        }
+
+        public bool checkMinMax(string input, string min, string max)
+        {
+            return true;
+        }
     }
 }

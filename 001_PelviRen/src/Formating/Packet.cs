@@ -1,10 +1,18 @@
 using System;
+using System.Text;
 
 namespace PelviRen.Formating
 {
-    // Shell: issue 3 fills this class.
+    /// <summary>
+    /// Codes and hex conversion of the instrument's link protocol. Every binary value travels as
+    /// ASCII hex: each byte as two upper-case digits, high nibble first, bytes in the order
+    /// BitConverter gives them.
+    /// </summary>
     public class Packet
     {
+        /// <summary>
+        /// The Int16 code of the type field. Bit 15 marks a stored value.
+        /// </summary>
         public enum DataType
         {
             Float = 1,
@@ -22,14 +30,21 @@ namespace PelviRen.Formating
             Write
         }
 
+        /// <summary>
+        /// Bytes to hex text, e.g. { 0x1A, 0x40 } gives "1A40".
+        /// </summary>
         public static byte[] HexNiblleToAsciiByte(byte[] data)
         {
-            throw new NotImplementedException();
+            return Encoding.ASCII.GetBytes(Convert.ToHexString(data));
         }
 
+        /// <summary>
+        /// Hex text back to bytes, e.g. "1A40" gives { 0x1A, 0x40 }. Text that is not hex, or of
+        /// odd length, throws FormatException.
+        /// </summary>
         public static byte[] AsciiByteToHexNibble(byte[] data)
         {
-            throw new NotImplementedException();
+            return Convert.FromHexString(Encoding.ASCII.GetString(data));
         }
     }
 }
