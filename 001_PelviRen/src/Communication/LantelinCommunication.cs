@@ -36,7 +36,7 @@ namespace PelviRen.Communication
         private static NLog.Logger logger = LogManager.GetCurrentClassLogger();
         public Packet.PacketType next_message;
 
-        public CyVCP cyVCP;
+        public CyVCP cyVCP = new CyVCP();
         public bool IS_CY;
         public byte ComPortNumber;
 

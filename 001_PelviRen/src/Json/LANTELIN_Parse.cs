@@ -26,10 +26,11 @@ namespace PelviRen.Json
         /// <summary>
         /// The constructor loads the default layout, because the device addresses used by getModel
         /// and getFWversion come from LantelinInputModel. Without it, the first read would hit a null
-        /// model. IsCy is not used here.
+        /// model. IsCy selects the Cypress path of the shared link.
         /// </summary>
         public LANTELIN_Parse(bool IsCy)
         {
+                LantelinCommunication.Instance.IS_CY = IsCy;
                 Load_LANTELIN_Json(1);   //Load default json
         }
 
@@ -106,10 +107,9 @@ namespace PelviRen.Json
                 }
             }
         }
-        // Shell: issue 3 fills this method.
         public bool SendAndReceive(int responseLen)
         {
-            throw new NotImplementedException();
+            return LantelinCommunication.Instance.SendAndReceive(responseLen);
         }
 
         // Shell: issue 4 fills this method.
