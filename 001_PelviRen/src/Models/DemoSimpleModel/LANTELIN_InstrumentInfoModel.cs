@@ -1,6 +1,9 @@
 namespace PelviRen.Models.DemoSimpleModel
 {
-    // Shell: issue 6 fills this class.
+    /// <summary>
+    /// The instrument details read so far, as MainPageViewModel shows them. The certificate takes
+    /// brand, type, calibration date and serial number from here.
+    /// </summary>
     public class LANTELIN_InstrumentInfoModel
     {
         public string CalibrationDate { get; set; }
