@@ -1677,9 +1677,9 @@ namespace PelviRen.Certificate
                 // type, so the user may change or drop the .xlsx extension, and the name is passed
                 // on unchanged.
                 ExcelFileCreatorTest.CreateFile(this,folderBrowser.FileName);
-                // This runs only after the file has been written. On .NET Framework, starting a
-                // process from a file path opens it with the program registered for its extension.
-                System.Diagnostics.Process.Start(folderBrowser.FileName); // Open with a process
+                // This runs only after the file has been written. Only the shell opens a file path
+                // with the program registered for its extension, so UseShellExecute must be set.
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(folderBrowser.FileName) { UseShellExecute = true }); // Open with a process
             }
         }
 
