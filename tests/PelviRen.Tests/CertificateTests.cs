@@ -17,6 +17,8 @@ using Eval = PelviRen.RecordTypes.LANTELIN_Type_Res_Eval.LANTELIN_Eval;
 
 namespace PelviRen.Tests
 {
+    // Shares the collection of ResourcesExcelTemplateTests: both set the static Culture.
+    [Collection("ResourcesExcelTemplate.Culture")]
     public class CertificateTests
     {
         private static LANTELIN_TestModel Record(string nr, string function, string subFunction, Eval eval, params string[] nameValues)
