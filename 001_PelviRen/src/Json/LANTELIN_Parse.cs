@@ -112,10 +112,46 @@ namespace PelviRen.Json
             throw new NotImplementedException();
         }
 
-        // Shell: issue 4 fills this method.
+        /// <summary>
+        /// Builds the grid model of the record that Set_Values just decoded, from Get_Results. The
+        /// header rows are taken by their place, which every layout keeps (1 date ... 9 global
+        /// evaluation). With no measured group, FunctionCode stays 0 and the lists stay empty.
+        /// RecordNumber is left to the caller.
+        /// </summary>
         public LANTELIN_TestModel Get_TestModel()
         {
-            throw new NotImplementedException();
+            LANTELIN_RecordForExcel rec = Get_Results();
+            List<LANTELIN_ExcelRow> header = rec.header.results;
+            Group measured = LantelinInputModel.record.groups.FirstOrDefault(g => g.measured);
+
+            LANTELIN_TestModel model = new LANTELIN_TestModel();
+            model.Date = header[1].value;
+            model.Time = header[2].value;
+            model.Customer = header[3].value;
+            model.Location = header[4].value;
+            model.Toid = header[5].value;
+            model.System = header[6].value;
+            model.Function = header[7].value;
+            model.SubFunction = header[8].value;
+            model.GlobalResult = header[9].value;
+            model.GlobalEval = ToEval(header[9].value);
+            if (measured != null)
+                model.FunctionCode = (FuncType)measured.function_code;
+            model.Parameters = rec.test_result.parametars
+                .Select(p => new ParameterModel { Name = p.name, Value = p.value, Unit = p.unit }).ToList();
+            model.Subresults = rec.test_result.results
+                .Select(r => new SubResultModel { Name = r.name, Value = r.value, Unit = r.unit, Passed = ToEval(r.evaluation) }).ToList();
+            return model;
+        }
+
+        /// <summary>
+        /// Text from LANTELIN_Type_Res_Eval back to its code. A result without an eval row (null)
+        /// counts as NOTVALID.
+        /// </summary>
+        private static LANTELIN_Type_Res_Eval.LANTELIN_Eval ToEval(string value)
+        {
+            Enum.TryParse(value, out LANTELIN_Type_Res_Eval.LANTELIN_Eval eval);
+            return eval;
         }
         public string getCsvString()
         {
