@@ -870,6 +870,11 @@ namespace PelviRen.UI.Prototype
                 {
                     fwVersion = lantelin_parse.getFWversion();
 
+                    // The model was read on connect (SetModel). The custom model and the separate
+                    // RCD types flag must be set before the layout is chosen and records decoded.
+                    lantelin_parse.checkCustomModel();
+                    lantelin_parse.setSepRcdTypesFlag();
+
                     lantelin_parse.Load_LANTELIN_Json(fwVersion);
 
                     progress.Report(20);
