@@ -1927,17 +1927,14 @@ namespace PelviRen.Certificate
             serializer.Converters.Add(new JavaScriptDateTimeConverter());
             serializer.NullValueHandling = NullValueHandling.Include;
             string myfolder = folder + @"\AdvancedPelsaRix\";
-            // The folder is never created here. When it is missing, the method returns silently
-            // and no JSON is written.
-            if (Directory.Exists(myfolder))
+            // The folder is created when it is missing, so the first save lands.
+            Directory.CreateDirectory(myfolder);
+            // Opening a StreamWriter on a path truncates any existing file. Each save
+            // therefore replaces the previous certificate.json, and only the latest
+            // certificate is kept.
+            using (StreamWriter sw = new StreamWriter(Path.Combine(myfolder, "certificate.json")))
             {
-                // Opening a StreamWriter on a path truncates any existing file. Each save
-                // therefore replaces the previous certificate.json, and only the latest
-                // certificate is kept.
-                using (StreamWriter sw = new StreamWriter(Path.Combine(myfolder, "certificate.json")))
-                {
-                    serializer.Serialize(sw, this);
-                }
+                serializer.Serialize(sw, this);
             }
         }
 

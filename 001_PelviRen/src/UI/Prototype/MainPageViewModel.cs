@@ -542,9 +542,10 @@ namespace PelviRen.UI.Prototype
 
             _certificateWrapper = new LANTELINTestCertWrapper(certModels, instrument);
 
-            // A saved certificate.json beside the executable restores the previous certificate
-            // settings. Without it, a fresh view model is built from the wrapper.
-            string certificateJsonFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\files\CertificateJson\certificate.json";
+            // The certificate.json that the certificate page's Save wrote under the common
+            // application data folder restores the previous certificate settings. Without it, a
+            // fresh view model is built from the wrapper.
+            string certificateJsonFile = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\AdvancedPelsaRix\certificate.json";
 
             CertificatePageViewModel vm = null;
             if (File.Exists(certificateJsonFile))
