@@ -95,7 +95,7 @@ public class CyVCP
         CY_DATA_BUFFER dataBufferRcv = new CY_DATA_BUFFER();
         CY_DATA_BUFFER dataBuffer = new CY_DATA_BUFFER();
         CY_I2C_DATA_CONFIG i2c_data_config = new CY_I2C_DATA_CONFIG();
-        byte[] bufferRcv = new byte[256];
+        byte[] bufferRcv = new byte[receiveLength];
 
         i2c_data_config.isStopBit = 1;
         i2c_data_config.slaveAddress = USB_I2C_ADDRESS;
@@ -137,7 +137,7 @@ public class CyVCP
             i2c_data_config_VCPCurrent.internalAddressLength = 0x00;
             i2c_data_config_VCPCurrent.slaveAddress = WALLEDISP_I2C_ADDRESS;
 
-            // The native read fills up to this many bytes into the pinned 256-byte buffer.
+            // The native read fills up to this many bytes into the pinned buffer of the same size.
             dataBufferRcv.length = (uint)receiveLength;
             Thread.Sleep(20);
             fixed (byte* ptr_bufferRcv = bufferRcv)

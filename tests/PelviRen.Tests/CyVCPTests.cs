@@ -13,6 +13,8 @@ namespace PelviRen.Tests
 
             Assert.True(vcp.OpenPort(3));
             Assert.Equal(snd, vcp.SendAndReceive(snd, snd.Length));
+            // A read longer than 256 bytes comes back at the length asked for.
+            Assert.Equal(300, vcp.SendAndReceive(new byte[300], 300).Length);
             Assert.True(vcp.ClosePort());
         }
 
