@@ -27,7 +27,7 @@ namespace PelviRen.Tests
 
             // 12345 with decimals, ">", and the unit prefix codes of the flag byte.
             Assert.Equal(">123.45", Decode(DataRecType.LANTELIN_FLOAT16_U, new byte[] { 0x39, 0x30, 0x82 }));
-            Assert.Equal("12.345no unit prefix", Decode(DataRecType.LANTELIN_FLOAT16_U, new byte[] { 0x39, 0x30, 0x23 }));
+            Assert.Equal("12.345", Decode(DataRecType.LANTELIN_FLOAT16_U, new byte[] { 0x39, 0x30, 0x23 }));
             Assert.Equal("1234.5k", Decode(DataRecType.LANTELIN_FLOAT16_U, new byte[] { 0x39, 0x30, 0x41 }));
             // 1234 with "<" and 3 decimals; 250 with ">" and kilo.
             Assert.Equal("<1.234", Decode(DataRecType.LANTELIN_FLOAT16_X, new byte[] { 0xD2, 0x04, 0x43 }));
@@ -52,7 +52,7 @@ namespace PelviRen.Tests
             byte[] one = { 1 };
             Assert.Equal("RCD", Decode(DataRecType.LANTELIN_LOOP_SUBFUNCTION, one));
             Assert.Equal("Rs", Decode(DataRecType.LANTELIN_LOOP_SUBFUNCTION, one, "UN"));
-            Assert.Equal("Variable", Decode(DataRecType.LANTELIN_LOOP_SUBFUNCTION, one, "DI"));
+            Assert.Equal("Rs", Decode(DataRecType.LANTELIN_LOOP_SUBFUNCTION, one, "DI"));
             Assert.Equal("Auto", Decode(DataRecType.LANTELIN_RCD_SUBFUNCTION, new byte[] { 2 }));
             Assert.Equal("Auto1", Decode(DataRecType.LANTELIN_RCD_SUBFUNCTION, new byte[] { 2 }, "DI"));
             Assert.Equal("Line LV", Decode(DataRecType.LANTELIN_LINE_SUBFUNCTION, new byte[] { 0x41 }));

@@ -128,8 +128,9 @@ namespace PelviRen.Comport
             // Lists only devices whose caption contains "(COM", which the caption parsing in
             // findPortName relies on.
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity WHERE Caption like '%(COM%'"))
+            using (ManagementObjectCollection found = searcher.Get())
             {
-                foreach (ManagementObject port in searcher.Get().Cast<ManagementObject>().ToList())
+                foreach (ManagementObject port in found.Cast<ManagementObject>().ToList())
                 {
 
                     ComPort com = new ComPort();
@@ -141,6 +142,8 @@ namespace PelviRen.Comport
                     // never become candidates.
                     com.vid = port.GetPropertyValue("PNPDeviceID").ToString().ToUpper();
                     com.description = port.GetPropertyValue("Caption").ToString();
+                    // The "COMn" of the caption, which findPortName returns for a modem.
+                    com.port = "COM" + Regex.Match(com.description, @"\(COM(.*?)\)").Groups[1].Value.Trim();
 
                     //seek pattern using method
                     Match matchVid = Regex.Match(com.vid, vidPattern, RegexOptions.IgnoreCase);
@@ -153,6 +156,7 @@ namespace PelviRen.Comport
                         com.pid = matchPid.Groups[1].Value;
 
                     ret.Add(com);
+                    port.Dispose();
                 }
             }
 

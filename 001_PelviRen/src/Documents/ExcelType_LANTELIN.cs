@@ -73,13 +73,7 @@ namespace PelviRen.Documents
         //Save file
         public void Save(string path)
         {
-            try
-            {
-                workbook.SaveToFile(path, (ExcelVersion)8);
-            }
-            catch (Exception)
-            {
-            }
+            workbook.SaveToFile(path, (ExcelVersion)8);
         }
 
         //Open temlate file
@@ -810,10 +804,11 @@ namespace PelviRen.Documents
             dateCalib = "";
             try
             {
-                // The calibration date must be exactly in day/month/two-digit-year form, for
-                // example "05/03/24". It is re-shown in the caller's short date pattern. Any other
-                // form, or a null, leaves it empty.
-                dateCalib = DateTime.ParseExact(calib_date, "dd/MM/yy", localCulture).ToString(localCulture.DateTimeFormat.ShortDatePattern, localCulture);
+                // The calibration date must be exactly in day/month/two-digit-year form with
+                // slashes, for example "05/03/24", whatever the culture's date separator. It is
+                // re-shown in the caller's short date pattern. Any other form, or a null, leaves it
+                // empty.
+                dateCalib = DateTime.ParseExact(calib_date, "dd'/'MM'/'yy", localCulture).ToString(localCulture.DateTimeFormat.ShortDatePattern, localCulture);
             }
             catch
             { }

@@ -270,7 +270,6 @@ namespace PelviRen.Json
                                     break;
                             }
                         }
-                        break;
                     }
                     else if (validate_on.Replace(" Test Valid", "") == com.label)
                     {

@@ -54,11 +54,10 @@ namespace PelviRen.RecordTypes
                 b = "";
             }
 
-            // Prefix code 0b01 appends the literal words "no unit prefix" rather than an empty
-            // suffix; code 0b00 appends nothing.
+            // Prefix codes 0b01 (no unit prefix) and 0b00 append nothing.
             if (pref == 0b01)
             {
-                unit = "no unit prefix";
+                unit = "";
             }
             else if (pref == 0b10)
             {

@@ -40,14 +40,15 @@ namespace PelviRen.RecordTypes
             }
             else if (isCustomModel == "DI")
             {
-                // "DI" follows TypeDi, so byte 0 reads "RCD" here but "Loop" for other variants.
+                // "DI" follows TypeDi, so byte 0 reads "RCD" here but "Loop" for other variants, and
+                // byte 1 reads "Rs".
                 switch (data[position])
                 {
                     case 0x00:
                         str = "RCD";
                         break;
                     case 0x01:
-                        str = "Variable";
+                        str = "Rs";
                         break;
                 }
             }

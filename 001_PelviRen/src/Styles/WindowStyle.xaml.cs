@@ -46,8 +46,7 @@ namespace PelviRen.Styles
         }
 
         /// <summary>
-        /// Toggling Visibility forces a redraw after a state change; the order of the two
-        /// assignments decides whether the window ends up shown or hidden.
+        /// Toggling Visibility forces a redraw after a state change; both branches end visible.
         /// </summary>
         private void Window_StateChanged(object sender, EventArgs e)
         {
@@ -59,8 +58,8 @@ namespace PelviRen.Styles
             }
             else
             {
-                window.Visibility = Visibility.Visible;
                 window.Visibility = Visibility.Hidden;
+                window.Visibility = Visibility.Visible;
             }
         }
     }

@@ -395,7 +395,10 @@ namespace PelviRen.UI.Prototype
                 SetModel();
             }
             else
+            {
+                Status = ConnectionStatus.ReadyToConnect;
                 System.Windows.MessageBox.Show("Error opening serial port!");
+            }
 
             return;
         }
