@@ -91,16 +91,9 @@ public class CyVCP
     /// </summary>
     public unsafe byte[] SendAndReceive(byte[] snd, int receiveLength)
     {
-        CY_I2C_CONFIG i2cConfig = new CY_I2C_CONFIG();
         CY_DATA_BUFFER dataBufferRcv = new CY_DATA_BUFFER();
         CY_DATA_BUFFER dataBuffer = new CY_DATA_BUFFER();
-        CY_I2C_DATA_CONFIG i2c_data_config = new CY_I2C_DATA_CONFIG();
         byte[] bufferRcv = new byte[receiveLength];
-
-        i2c_data_config.isStopBit = 1;
-        i2c_data_config.slaveAddress = USB_I2C_ADDRESS;
-        i2c_data_config.isNakBit = 1;
-        uint length2 = (uint)snd.Length;
 
         CY_VCP_I2C_DATA_CONFIG i2c_data_config_VCP;
         i2c_data_config_VCP.internalAddress = 0x00;
@@ -108,7 +101,7 @@ public class CyVCP
         i2c_data_config_VCP.slaveAddress = USB_I2C_ADDRESS;
 
         // The whole snd array is sent, so its length is the byte count.
-        dataBuffer.length = length2;
+        dataBuffer.length = (uint)snd.Length;
         Thread.Sleep(50);
         // The array stays pinned only while the native write runs; the raw pointer is not used
         // after the block.

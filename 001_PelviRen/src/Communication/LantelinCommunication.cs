@@ -420,8 +420,6 @@ namespace PelviRen.Communication
                 System.Buffer.BlockCopy(command_to_send, 0, compleat_send_byte, 0, command_to_send.Length);
                 System.Buffer.BlockCopy(sendHex, 0, compleat_send_byte, command_to_send.Length, sendHex.Length);
 
-                string sends = Encoding.ASCII.GetString(compleat_send_byte);
-
                 //rsp
                 string i2c_read_string = "#ReadI2C 22 #L ";
                 // Requests exactly expectedResponseLen bytes, written in the same two-digit hex
@@ -522,7 +520,6 @@ namespace PelviRen.Communication
             if (IsPortOpen())
             {
                 var send = snd.GetBytes();
-                string sends = Encoding.ASCII.GetString(send);
                 byte[] recData = sndWithRcv(send);
 
                 if (recData != null)

@@ -98,10 +98,7 @@ namespace PelviRen.DataConversions
             // day 0 and month 0 also pass.
             string pattern = "^(\\d|[012]\\d|3[01])\\.(\\d|0\\d|1[012])\\.(2\\d\\d\\d)";
 
-            Regex re = new Regex(pattern, RegexOptions.IgnoreCase);
             Match m = Regex.Match(text, pattern);
-
-            string matchString = m.Value;
 
             bool match = m.Success;
 

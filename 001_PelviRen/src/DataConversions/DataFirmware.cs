@@ -48,10 +48,8 @@ namespace PelviRen.DataConversions
             // Not anchored, so any text containing a number passes.
             string pattern = "([+-]?)\\s*(?:(?:(?:[^.([{]?(\\d+))|(\\d+\\.\\d+(?!\\w+)))(?!\\w+|\\.))(?![([{])";
 
-            Regex re = new Regex(pattern, RegexOptions.IgnoreCase);
             Match m = Regex.Match(text, pattern);
 
-            string matchString = m.Value;
             bool match = m.Success;
 
             return match;

@@ -49,10 +49,7 @@ namespace PelviRen.DataConversions
             // fail conversion.
             string pattern = "^([+-]?)\\d*(\\.(?=\\d))?\\d*$";
 
-            Regex re = new Regex(pattern, RegexOptions.IgnoreCase);
             Match m = Regex.Match(text, pattern);
-
-            string matchString = m.Value;
 
             bool match = m.Success;
 

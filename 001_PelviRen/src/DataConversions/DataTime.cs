@@ -103,10 +103,7 @@ namespace PelviRen.DataConversions
             // digits.
             string pattern = "^(?:(?:[0-1]{0,1}[0-9])|(?:2[0-3])):[0-5]{0,1}[0-9]:[0-5]{0,1}[0-9]$";
 
-            Regex re = new Regex(pattern, RegexOptions.IgnoreCase);
             Match m = Regex.Match(text, pattern);
-
-            string matchString = m.Value;
 
             bool match = m.Success;
 

@@ -47,10 +47,7 @@ namespace PelviRen.DataConversions
             // conversion; length is not limited.
             string pattern = "^([+]?)\\d+$";
 
-            Regex re = new Regex(pattern, RegexOptions.IgnoreCase);
             Match m = Regex.Match(text, pattern);
-
-            string matchString = m.Value;
 
             bool match = m.Success;
 

@@ -247,7 +247,6 @@ namespace PelviRen.Json
             {
                 foreach (Structure s in pat_record.record.structures)
                 {
-                    string validate_on = s.validate_on;
                     // dodano provera za HEADER
                     if (s.validate_on == "" && com.label == "HEADER")
                     {                        
@@ -271,7 +270,7 @@ namespace PelviRen.Json
                             }
                         }
                     }
-                    else if (validate_on.Replace(" Test Valid", "") == com.label)
+                    else if (s.validate_on.Replace(" Test Valid", "") == com.label)
                     {
                         flag = true;
                         TestStep step = new TestStep();

@@ -40,7 +40,7 @@ namespace PelviRen.Json
         {
             Assembly _assembly;
             StreamReader _textStreamReader;
-            _assembly = Assembly.GetExecutingAssembly(); ;
+            _assembly = Assembly.GetExecutingAssembly();
             string resFile = "PelviRen.files.LANTELIN_Data_LoggerV1.json";
 
             // The layout depends on Model and CUSTOM_MODEL. Set those first with getModel and
