@@ -84,7 +84,7 @@ namespace PelviRen.DataConversions
 
         public byte[] setFieldType()
         {
-            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)(int)Packet.DataType.Date));
+            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)Packet.DataType.Date));
         }
 
         public bool checkStringPattern(string text)

@@ -36,7 +36,7 @@ namespace PelviRen.DataConversions
 
         public byte[] setFieldType()
         {
-            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)(int)Packet.DataType.Firmware));
+            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)Packet.DataType.Firmware));
         }
 
         public bool checkStringPattern(string text)

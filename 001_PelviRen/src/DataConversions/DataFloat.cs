@@ -35,7 +35,7 @@ namespace PelviRen.DataConversions
 
         public byte[] setFieldType()
         {
-            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)(int)Packet.DataType.Float));
+            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)Packet.DataType.Float));
         }
 
         public bool checkStringPattern(string text)

@@ -40,7 +40,7 @@ namespace PelviRen.DataConversions
 
         public byte[] setFieldType()
         {
-            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)(int)Packet.DataType.RAW));
+            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)Packet.DataType.RAW));
         }
 
         public bool checkStringPattern(string text)

@@ -90,7 +90,7 @@ namespace PelviRen.DataConversions
 
         public byte[] setFieldType()
         {
-            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)(int)Packet.DataType.Time));
+            return Packet.HexNiblleToAsciiByte(BitConverter.GetBytes((short)Packet.DataType.Time));
         }
 
         public bool checkStringPattern(string text) {

@@ -13,9 +13,8 @@ namespace PelviRen.DataConversions
 
         internal static IfType CreateType(int type)                                 // Create type next to storage increment
         {
-            // Casting to Int16 keeps the low 16 bits, and the mask then clears bit 15, giving
-            // 0–32767.
-            int typeWithoutStorage = (Int16)((Int16)type & 0x7fff);
+            // The mask keeps the low 15 bits, clearing bit 15 and above, giving 0–32767.
+            int typeWithoutStorage = type & 0x7fff;
             // The switch uses the unmasked code, so a code with bit 15 set never matches a named
             // type. It becomes DataRAW with bit 15 cleared, e.g. 0x8005 gives DataRAW(5).
             switch (type)
