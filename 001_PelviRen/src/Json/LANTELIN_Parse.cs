@@ -241,28 +241,28 @@ namespace PelviRen.Json
                 if (r.label == "function")
                 {
                     functionCode = response[r.position];
-                    // Function codes not listed here, and 0x85 on models other than "DI", leave
-                    // subfunctionType as DNU. Models that are "DI" get no subfunction type for
-                    // 0x87.
+                    // Function codes not listed here, and LANTELIN_VOLTAGE on models other than
+                    // "DI", leave subfunctionType as DNU. Models that are "DI" get no subfunction
+                    // type for LANTELIN_EV_RCD.
                     switch (functionCode)
                     {
-                        case 0x85:
+                        case (int)FuncType.LANTELIN_VOLTAGE:
                             {
                                 if (CUSTOM_MODEL == "DI")
                                     subfunctionType = DataRecType.LANTELIN_VOLT_SUBFUNCTION;
                                 break;
                             }
-                        case 0x7F:
+                        case (int)FuncType.LANTELIN_EARTH_RES:
                             {
                                 subfunctionType = DataRecType.LANTELIN_RPE_SUBFUNCTION;
                                 break;
                             }
-                        case 0x80:
+                        case (int)FuncType.LANTELIN_CONT:
                             {
                                 subfunctionType = DataRecType.LANTELIN_CONT_SUBFUNCTION;
                                 break;
                             }
-                        case 0x82:
+                        case (int)FuncType.LANTELIN_LINE:
                             {
                                 if (CUSTOM_MODEL == "DI")
                                     subfunctionType = DataRecType.LANTELIN_LINELOOP_SUBFUNCTION;
@@ -270,17 +270,17 @@ namespace PelviRen.Json
                                     subfunctionType = DataRecType.LANTELIN_LINE_SUBFUNCTION;
                                 break;
                             }
-                        case 0x83:
+                        case (int)FuncType.LANTELIN_LOOP:
                             {
                                 subfunctionType = DataRecType.LANTELIN_LOOP_SUBFUNCTION;
                                 break;
                             }
-                        case 0x84:
+                        case (int)FuncType.LANTELIN_RCD:
                             {
                                 subfunctionType = DataRecType.LANTELIN_RCD_SUBFUNCTION;
                                 break;
                             }
-                        case 0x87:
+                        case (int)FuncType.LANTELIN_EV_RCD:
                             {
                                 if (CUSTOM_MODEL != "DI")
                                     subfunctionType = DataRecType.LANTELIN_RCD_SUBFUNCTION;
@@ -296,7 +296,7 @@ namespace PelviRen.Json
                     {
                         r.value = FactoryRecordType.Interpret(subfunctionType, response, r.position, r.min, r.max, CUSTOM_MODEL);
                         if (r.value == "Rs")
-                            subfunctionCode = 2;
+                            subfunctionCode = (int)LANTELIN_Type_Loop_Subfunction.Type.OPT_LOOPRS;
                         else
                             subfunctionCode = response[r.position];
                     }
@@ -430,13 +430,13 @@ namespace PelviRen.Json
 
 
         /// <summary>
-        /// For RCD subfunctions 2 and 5, or function 135 with no subfunction, the raw Ramp flag is
-        /// turned into text. For "0", the ramp current rows are dropped as well. Any other value
+        /// For the RCD Auto subfunctions, or an EV RCD test with no subfunction, the raw Ramp flag
+        /// is turned into text. For "0", the ramp current rows are dropped as well. Any other value
         /// becomes "NA".
         /// </summary>
         private static void FixHasRamp(LANTELIN_RecordForExcel testRecord, int functionCode, int subfunctionCode)
         {
-            if ((functionCode == 132 && subfunctionCode == 2) || (functionCode == 132 && subfunctionCode == 5) || (functionCode == 135 && subfunctionCode == -1))
+            if ((functionCode == (int)FuncType.LANTELIN_RCD && subfunctionCode == (int)LANTELIN_Type_RCD_Subfunction.Type.OPT_RCDAUTO) || (functionCode == (int)FuncType.LANTELIN_RCD && subfunctionCode == (int)LANTELIN_Type_RCD_Subfunction.Type.OPT_RCDAUTO2) || (functionCode == (int)FuncType.LANTELIN_EV_RCD && subfunctionCode == -1))
             {
                 var modelRamp_row = testRecord.test_result.parametars
                     .Where(o => o.name == "Ramp")
@@ -469,7 +469,7 @@ namespace PelviRen.Json
         /// </summary>
         private static void FixRcdAutoResults(LANTELIN_RecordForExcel testRecord, int functionCode, int subfunctionCode)
         {
-            if ((functionCode == 132 && subfunctionCode == 2) || (functionCode == 132 && subfunctionCode == 5))
+            if ((functionCode == (int)FuncType.LANTELIN_RCD && subfunctionCode == (int)LANTELIN_Type_RCD_Subfunction.Type.OPT_RCDAUTO) || (functionCode == (int)FuncType.LANTELIN_RCD && subfunctionCode == (int)LANTELIN_Type_RCD_Subfunction.Type.OPT_RCDAUTO2))
             {
                 var rcd_type = testRecord.test_result.parametars
                     .Where(o => o.name == "Type")
@@ -485,11 +485,11 @@ namespace PelviRen.Json
         }
 
         /// <summary>
-        /// This applies to every RCD subfunction except 0x43, and to Loop subfunction 2.
+        /// This applies to every RCD subfunction except Uc LV, and to the Loop Rs subfunction.
         /// </summary>
         private static void FixRcdResults(LANTELIN_RecordForExcel testRecord, int functionCode, int subfunctionCode)
         {
-            if ((functionCode == 132 && subfunctionCode != 0x43) || (functionCode == 131 && subfunctionCode == 0x2))
+            if ((functionCode == (int)FuncType.LANTELIN_RCD && subfunctionCode != (int)LANTELIN_Type_RCD_Subfunction.Type.OPT_RCDUCLV) || (functionCode == (int)FuncType.LANTELIN_LOOP && subfunctionCode == (int)LANTELIN_Type_Loop_Subfunction.Type.OPT_LOOPRS))
             {
                 FindEvseTypeAndReplaceCurrent(testRecord, "Current");
             }
@@ -497,7 +497,7 @@ namespace PelviRen.Json
 
         private static void FixLoopVariableResultsForDi(LANTELIN_RecordForExcel testRecord, int functionCode, int subfunctionCode)
         {
-            if ((functionCode == 131 && subfunctionCode == 0x1))
+            if ((functionCode == (int)FuncType.LANTELIN_LOOP && subfunctionCode == (int)LANTELIN_Type_Loop_Subfunction.TypeDi.OPT_LOOPRS))
             {
                 FindEvseTypeAndReplaceCurrent(testRecord, "IΔn");
             }
@@ -546,7 +546,7 @@ namespace PelviRen.Json
         /// </summary>
         private static void FixLineLoopTypeOffAndCustom(LANTELIN_RecordForExcel testRecord, int functionCode)
         {
-            if (functionCode == 130 || functionCode == 131)
+            if (functionCode == (int)FuncType.LANTELIN_LINE || functionCode == (int)FuncType.LANTELIN_LOOP)
             {
                 var wmode = testRecord.test_result.parametars
                         .Where(o => o.name == "Type")
@@ -580,7 +580,7 @@ namespace PelviRen.Json
         /// </summary>
         private static void FixRmaxOnCont(LANTELIN_RecordForExcel testRecord, int functionCode)
         {
-            if (functionCode == 128)
+            if (functionCode == (int)FuncType.LANTELIN_CONT)
             {
                 var rmax = testRecord.test_result.parametars
                         .Where(o => o.name == "Rmax")
@@ -609,7 +609,7 @@ namespace PelviRen.Json
         /// </summary>
         private static void FixRcdCurentForVar(LANTELIN_RecordForExcel testRecord, int functionCode)
         {
-            if (functionCode == 132)
+            if (functionCode == (int)FuncType.LANTELIN_RCD)
             {
                 var current = testRecord.test_result.parametars
                         .Where(o => o.name == "Current")
